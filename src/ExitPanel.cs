@@ -25,6 +25,10 @@ public class ExitPanel : MonoBehaviour
 		PlayerPrefs.SetInt("doublecoinrate", ShopPanel.doublecoinrate);
 		PlayerPrefs.SetInt("headstartnum", GameManager.headstartnum);
 		PlayerPrefs.SetInt("revivenum", GameManager.revivenum);
+		for (int i = 0; i < CharacterManager.characterowned.Length; i++)
+		{
+			PlayerPrefs.SetInt("characterowned" + i, (int)CharacterManager.characterowned[i]);
+		}
 		// When set, everything just written is wiped, resetting saved progress.
 		if (this.isdelete)
 		{

@@ -91,6 +91,9 @@ public class GameManager : MonoBehaviour {
 		// cyan.
 		origincolor = MagnetEffect.renderer.material.GetColor ("_TintColor");
 		allcoin = PlayerPrefs.GetInt ("allcoin");
+		maxscore = PlayerPrefs.GetInt ("maxscore");
+		maxdistance = PlayerPrefs.GetInt ("maxdistance");
+		maxcoin = PlayerPrefs.GetInt ("maxcoin");
 		// With no saved value, one head start and one revive are available.
 		headstartnum = PlayerPrefs.GetInt ("headstartnum",1);
 		revivenum = PlayerPrefs.GetInt ("revivenum", 1);
@@ -353,10 +356,10 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	public void InitMap(){
-		map._this.curmaptype = Maptype.zhulin;
-		map._this.isinit = true;
-		map._this.isguodu = false;
-		map._this.mapcount = 0;
+		LevelMap._this.curmaptype = Maptype.zhulin;
+		LevelMap._this.isinit = true;
+		LevelMap._this.isguodu = false;
+		LevelMap._this.mapcount = 0;
 		// 400 matches Revertspeed for lap 1 (350 + 1 * 50).
 		UserController._this.speed = 400;
 	}

@@ -24,6 +24,8 @@ public class PausePanel : MonoBehaviour {
 
 
 	void OnEnable(){
+		GameManager.ispaused=true;
+		GameManager.pausedtime=Time.time;
 		Getformattime();
 		label_score.text=GameManager.score.ToString();
 		label_distance.text=GameManager.distance.ToString();
@@ -32,6 +34,9 @@ public class PausePanel : MonoBehaviour {
 		label_minute.text=minutestr;
 		label_second.text=secondstr;
 		
+	}
+	void OnDisable(){
+		GameManager.ispaused=false;
 	}
 	void Getformattime(){
 		// Time played runs from game start to the pause, cut to whole seconds. For example, 3725

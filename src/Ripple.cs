@@ -19,7 +19,7 @@ public class Ripple : MonoBehaviour {
 	void OnTriggerExit(Collider other){
 		if(other.tag == "Player"){
 			// On the water map, ripples stop on exit only while the player is airborne.
-			if(map._this.curmaptype == Maptype.shuimian){
+			if(LevelMap._this.curmaptype == Maptype.shuimian){
 				if(!player.GetComponent<CharacterController>().isGrounded)
 					ripple.GetComponent<ParticleSystem>().enableEmission = false;
 			}

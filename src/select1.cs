@@ -64,6 +64,7 @@ public class select1 : MonoBehaviour {
 		button_selected.SetActiveRecursively(true);
 		//设置选中的人物
 		CharacterManager.selectedcharacter=CharacterType.boy11;
+		PlayerPrefs.SetInt("selectedcharacterindex",0);
 		
 		
 	}

@@ -61,6 +61,7 @@ public class select2 : MonoBehaviour {
 		button_selected.SetActiveRecursively(true);
 		//设置选中的人物
 		CharacterManager.selectedcharacter=CharacterType.boy12;
+		PlayerPrefs.SetInt("selectedcharacterindex",1);
 		
 		
 	}

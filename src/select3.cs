@@ -61,6 +61,7 @@ public class select3 : MonoBehaviour {
 		button_selected.SetActiveRecursively(true);
 		//设置选中的人物
 		CharacterManager.selectedcharacter=CharacterType.boy21;
+		PlayerPrefs.SetInt("selectedcharacterindex",2);
 		
 		
 	}

@@ -61,6 +61,7 @@ public class select4 : MonoBehaviour {
 		button_selected.SetActiveRecursively(true);
 		//设置选中的人物
 		CharacterManager.selectedcharacter=CharacterType.boy22;
+		PlayerPrefs.SetInt("selectedcharacterindex",3);
 		
 		
 	}

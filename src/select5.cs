@@ -61,6 +61,7 @@ public class select5 : MonoBehaviour {
 		button_selected.SetActiveRecursively(true);
 		//设置选中的人物
 		CharacterManager.selectedcharacter=CharacterType.girl1;
+		PlayerPrefs.SetInt("selectedcharacterindex",4);
 		
 		
 	}

@@ -63,6 +63,7 @@ public class select6 : MonoBehaviour {
 		button_selected.SetActiveRecursively(true);
 		//设置选中的人物
 		CharacterManager.selectedcharacter=CharacterType.girl2;
+		PlayerPrefs.SetInt("selectedcharacterindex",5);
 		
 		
 	}

@@ -23,7 +23,7 @@ public class zhulintrigger : MonoBehaviour
 
 	public Transform door;
 
-	public map mapinstance;
+	public LevelMap mapinstance;
 
 	public Transform Parent;
 
@@ -39,14 +39,14 @@ public class zhulintrigger : MonoBehaviour
 	{
 		this.Parent = base.transform.parent;
 		this.map = GameObject.FindWithTag("map");
-		this.mapinstance = this.map.GetComponent<map>();
+		this.mapinstance = this.map.GetComponent<LevelMap>();
 	}
 
 	public void InitMapNode()
 	{
 		this.Parent = base.transform.parent;
 		this.map = GameObject.FindWithTag("map");
-		this.mapinstance = this.map.GetComponent<map>();
+		this.mapinstance = this.map.GetComponent<LevelMap>();
 		this.destroyobj();
 		// The first two pieces are left without bamboo or rings when the map is initialised.
 		if (this.Parent != this.mapinstance.zhulinobj[0] && this.Parent != this.mapinstance.zhulinobj[1])
@@ -64,7 +64,7 @@ public class zhulintrigger : MonoBehaviour
 		{
 			return;
 		}
-		if (this.mapinstance.curmaptype != map.zhulinkengtype.zhulin)
+		if (this.mapinstance.curmaptype != Maptype.zhulin)
 		{
 			return;
 		}
@@ -99,7 +99,7 @@ public class zhulintrigger : MonoBehaviour
 		}
 		if (other.tag == "Player")
 		{
-			if (this.mapinstance.curmaptype != map.zhulinkengtype.zhulin)
+			if (this.mapinstance.curmaptype != Maptype.zhulin)
 			{
 				return;
 			}
