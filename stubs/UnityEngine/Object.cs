@@ -111,9 +111,11 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public T AddComponent<T>() where T : Component, new()
+		public T AddComponent<T>() where T : Component, new() { return (T)AddComponent(typeof(T)); }
+
+		public Component AddComponent(System.Type type)
 		{
-			T c = new T();
+			Component c = (Component)System.Activator.CreateInstance(type);
 			c.gameObject = this;
 			components.Add(c);
 			if (Engine.playing && inscene && activeself) Engine.Enable(c);
