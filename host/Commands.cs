@@ -103,10 +103,12 @@ public static class Commands
 				UILabel label = go.GetComponent<UILabel>();
 				UIFilledSprite bar = go.GetComponent<UIFilledSprite>();
 				Animation animation = go.GetComponent<Animation>();
-				if (label != null) text.AppendLine("  " + go.name + ": " + label.text);
-				else if (bar != null) text.AppendLine("  " + go.name + ": " + F(bar.fillAmount));
-				else if (animation != null) text.AppendLine("  " + go.name + " (" + Engine.Playing(animation) + ")");
-				else if (go.transform.childCount == 0) text.AppendLine("  " + go.name);
+				string name = "  " + (go.transform.parent == panel ? "" : go.transform.parent.name + "/") + go.name;
+				if (label != null) text.AppendLine(name + ": " + label.text);
+				else if (bar != null) text.AppendLine(name + ": " + F(bar.fillAmount));
+				else if (animation != null) text.AppendLine(name + " (" + Engine.Playing(animation) + ")");
+				else if (go.GetComponent<TweenPosition>() != null) text.AppendLine(name + " at " + go.transform.localPosition);
+				else if (go.transform.childCount == 0) text.AppendLine(name);
 			}
 		}
 		text.AppendLine("gui: " + string.Join(", ", Engine.Drawn.Distinct()));
