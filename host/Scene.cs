@@ -241,7 +241,7 @@ public static class Scene
 		LevelMap level = map.AddComponent<LevelMap>();
 		level.zhulinmax = 4;
 		level.hangdaomax = 2;
-		level.shuimianmax = 1;
+		level.shuimianmax = 2;
 		Transform t = map.transform;
 		level.zhulinobj = new[]
 		{
