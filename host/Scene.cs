@@ -52,6 +52,12 @@ public static class Scene
 		return label;
 	}
 
+	// Gives the script's label fields labels of the same names.
+	static void Labels(MonoBehaviour script, params string[] names)
+	{
+		foreach (string name in names) script.GetType().GetField(name).SetValue(script, Label(name, script.transform));
+	}
+
 	static GameObject Hidden(GameObject go)
 	{
 		go.SetActiveRecursively(false);
@@ -107,27 +113,16 @@ public static class Scene
 		GameObject shop = Obj("ShopPanel", ui);
 		ShopPanel shoppanel = shop.AddComponent<ShopPanel>();
 		shop.AddComponent<UIPanel>();
-		shoppanel.label_headstartprice = Label("label_headstartprice", shop.transform, "500");
-		shoppanel.label_reviveprice = Label("label_reviveprice", shop.transform, "1000");
-		shoppanel.label_headstartnum = Label("label_headstartnum", shop.transform);
-		shoppanel.label_revivenum = Label("label_revivenum", shop.transform);
-		shoppanel.label_coin = Label("label_coin", shop.transform);
-		shoppanel.label_invisibleprice = Label("label_invisibleprice", shop.transform);
-		shoppanel.label_attractcoinprice = Label("label_attractcoinprice", shop.transform);
-		shoppanel.label_doublecoinprice = Label("label_doublecoinprice", shop.transform);
+		Labels(shoppanel, "label_headstartprice", "label_reviveprice", "label_headstartnum", "label_revivenum", "label_coin", "label_invisibleprice", "label_attractcoinprice", "label_doublecoinprice");
+		shoppanel.label_headstartprice.text = "500";
+		shoppanel.label_reviveprice.text = "1000";
 		shoppanel.invisibleratebar = Bars("invisibleratebar", shop.transform);
 		shoppanel.attractcoinratebar = Bars("attractcoinratebar", shop.transform);
 		shoppanel.doublecoinratebar = Bars("doublecoinratebar", shop.transform);
 		Hidden(shop);
 
 		GameObject stats = Obj("StatsPanel", ui);
-		StatsPanel statspanel = stats.AddComponent<StatsPanel>();
-		statspanel.highscore = Label("highscore", stats.transform);
-		statspanel.longestrun = Label("longestrun", stats.transform);
-		statspanel.mostcoins = Label("mostcoins", stats.transform);
-		statspanel.lasthighscore = Label("lasthighscore", stats.transform);
-		statspanel.lastlongestrun = Label("lastlongestrun", stats.transform);
-		statspanel.lastmostcoins = Label("lastmostcoins", stats.transform);
+		Labels(stats.AddComponent<StatsPanel>(), "highscore", "longestrun", "mostcoins", "lasthighscore", "lastlongestrun", "lastmostcoins");
 		Hidden(stats);
 
 		GameObject game = Obj("GamePanel", ui);
@@ -140,12 +135,7 @@ public static class Scene
 
 		GameObject pause = Obj("PausePanel", ui);
 		PausePanel pausepanel = pause.AddComponent<PausePanel>();
-		pausepanel.label_score = Label("label_score", pause.transform);
-		pausepanel.label_distance = Label("label_distance", pause.transform);
-		pausepanel.label_coin = Label("label_coin", pause.transform);
-		pausepanel.label_hour = Label("label_hour", pause.transform);
-		pausepanel.label_minute = Label("label_minute", pause.transform);
-		pausepanel.label_second = Label("label_second", pause.transform);
+		Labels(pausepanel, "label_score", "label_distance", "label_coin", "label_hour", "label_minute", "label_second");
 		pausepanel.startpanel = start;
 		pausepanel.gamepanel = game;
 		Hidden(pause);
@@ -153,19 +143,13 @@ public static class Scene
 		GameObject over = Obj("GameOverPanel", ui);
 		GameOverPanel gameoverpanel = over.AddComponent<GameOverPanel>();
 		gameoverpanel.StartPanel = start;
-		gameoverpanel.yourscore = Label("yourscore", over.transform);
-		gameoverpanel.highscore = Label("highscore", over.transform);
-		gameoverpanel.label_hour = Label("label_hour", over.transform);
-		gameoverpanel.label_minute = Label("label_minute", over.transform);
-		gameoverpanel.label_second = Label("label_second", over.transform);
-		gameoverpanel.distance = Label("distance", over.transform);
-		gameoverpanel.coin = Label("coin", over.transform);
+		Labels(gameoverpanel, "yourscore", "highscore", "label_hour", "label_minute", "label_second", "distance", "coin");
 		gamepanel.gameoverpanel = Hidden(over);
 
 		GameObject save = Obj("SavePanel", ui);
 		SavePanel savepanel = save.AddComponent<SavePanel>();
 		savepanel.filled_savebar = Obj("filled_savebar", save.transform).AddComponent<UIFilledSprite>();
-		savepanel.label_price = Label("label_price", save.transform);
+		Labels(savepanel, "label_price");
 		savepanel.gameoverpanel = over;
 		savepanel.gamepanel = game;
 		gamepanel.savepanel = Hidden(save);
