@@ -22,7 +22,7 @@ public static class Commands
 		string output = "";
 		float number = 0;
 		bool numeric = words.Length > 1 && float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out number);
-		GameObject target = words.Length > 1 ? Find(words[1]) : null;
+		GameObject target = null;
 		switch (words[0])
 		{
 			case "look":
@@ -32,6 +32,7 @@ public static class Commands
 			case "show":
 			case "hide":
 			case "drag":
+				if (words.Length > 1) target = Find(words[1]);
 				if (target == null) return "no object " + (words.Length > 1 ? words[1] : "named") + "; " + Help;
 				if ((words[0] == "send" || words[0] == "drag") && !target.active) return target.name + " is not shown";
 				if (words[0] == "send" && words.Length == 3) target.SendMessage(words[2]);
@@ -119,7 +120,7 @@ public static class Commands
 			+ "; life " + GameManager.life + ", score " + GameManager.score + ", distance " + GameManager.distance + ", coins " + GameManager.coin + "/" + GameManager.allcoin);
 		LevelMap level = LevelMap._this;
 		if (LevelMap.curmap != null) text.AppendLine("piece " + LevelMap.curmap.name + " (" + LevelMap.curmap.tag + "), map " + level.curmaptype + ", count " + level.mapcount);
-		List<string> ahead = new List<string>();
+		List<KeyValuePair<int, string>> ahead = new List<KeyValuePair<int, string>>();
 		foreach (Transform piece in level.zhulinobj.Concat(level.muqiaoobj).Concat(level.hangdaoobj).Concat(level.shuimianobj))
 		{
 			if (!piece.gameObject.active) continue;
@@ -129,10 +130,10 @@ public static class Commands
 				if (!thing.gameObject.active || Structure.Contains(thing.name) || dz < -20 || dz > 1500) continue;
 				Collider solid = thing.GetComponentsInChildren<Collider>().FirstOrDefault(c => c.tag == "zhangai");
 				string x = solid != null ? F(solid.transform.position.x) : F(thing.position.x);
-				ahead.Add((int)dz + ": " + thing.name + " x " + x + (solid != null && solid.isTrigger ? " (passable)" : ""));
+				ahead.Add(new KeyValuePair<int, string>((int)dz, (int)dz + ": " + thing.name + " x " + x + (solid != null && solid.isTrigger ? " (passable)" : "")));
 			}
 		}
-		text.AppendLine("ahead: " + string.Join("; ", ahead.OrderBy(a => int.Parse(a.Split(':')[0]))));
+		text.AppendLine("ahead: " + string.Join("; ", ahead.OrderBy(a => a.Key).Select(a => a.Value)));
 		text.Append("audio: " + string.Join(", ", Engine.Scene.Where(go => go.active && go.audio != null && go.audio.isPlaying).Select(go => go.name)));
 		return text.ToString();
 	}

@@ -217,7 +217,7 @@ public static class Scene
 		GameObject.FindWithTag("mainmenumusic").audio.Play();
 	}
 
-	// Pieces are 1000 long (water 1700), their origin at the middle, floor top at local y floor.
+	// Pieces run from 500 behind their origin to 500 ahead of it (water 1200), floor top at local y floor.
 	// The centre lane stays free; obstacles stand in the side lanes at x = +-40 and pits in the left one.
 	static void Track()
 	{
@@ -229,27 +229,27 @@ public static class Scene
 		Transform t = map.transform;
 		level.zhulinobj = new[]
 		{
-			Piece(t, "zhulin0", "zhulin_direct", -80, 0, 300, 120, 500, typeof(zhulintrigger)),
-			Piece(t, "zhulin1", "zhulin_keng", 20, 0, 1300, 120, 500, typeof(zhulintrigger)),
-			Piece(t, "zhulin2", "zhulin_direct", -80, 0, 2300, 120, 500, typeof(zhulintrigger)),
-			Piece(t, "zhulin3", "zhulin_keng", 20, 0, 3300, 120, 500, typeof(zhulintrigger)),
+			Piece(t, "zhulin0", "zhulin_direct", -80, 300, 120, typeof(zhulintrigger)),
+			Piece(t, "zhulin1", "zhulin_keng", 20, 1300, 120, typeof(zhulintrigger)),
+			Piece(t, "zhulin2", "zhulin_direct", -80, 2300, 120, typeof(zhulintrigger)),
+			Piece(t, "zhulin3", "zhulin_keng", 20, 3300, 120, typeof(zhulintrigger)),
 		};
 		Block("training", level.zhulinobj[0], -60, 60, -80, 120, -300, 0, true).AddComponent<trainingtrigger>();
 		GameObject barrel = Obj("barrel", level.zhulinobj[2], 0, -80, -200);
 		Art(Block("bucket", barrel.transform, -15, 15, 0, 40, -15, 15, true)).AddComponent<BucketTrigger>();
 		Art(Obj("explosion", barrel.transform)).AddComponent<explosion>();
-		level.muqiaoobj = new[] { Piece(t, "muqiao0", "muqiao_keng", 0, 0, 0, 120, 500, null) };
+		level.muqiaoobj = new[] { Piece(t, "muqiao0", "muqiao_keng", 0, 0, 120, null) };
 		Obj("leftstart", level.muqiaoobj[0], -67, 10, -500);
 		level.hangdaoobj = new[]
 		{
-			Piece(t, "hangdao0", "hangdao", -135, 0, 0, 120, 500, typeof(hangdaotrigger)),
-			Piece(t, "hangdao1", "hangdao", -135, 0, 0, 120, 500, typeof(hangdaotrigger)),
+			Piece(t, "hangdao0", "hangdao", -135, 0, 120, typeof(hangdaotrigger)),
+			Piece(t, "hangdao1", "hangdao", -135, 0, 120, typeof(hangdaotrigger)),
 		};
 		level.shuimianobj = Enumerable.Range(0, 5).Select(i =>
 		{
 			bool roof = i % 2 == 1;
 			float floor = roof ? -75 : 290;
-			Transform piece = Piece(t, "shuimian" + i, roof ? "shuimian_roof" : "shuimian_floor", floor, 0, 0, 320, 500, typeof(shuimiantrigger), 1200);
+			Transform piece = Piece(t, "shuimian" + i, roof ? "shuimian_roof" : "shuimian_floor", floor, 0, 320, typeof(shuimiantrigger), 1200);
 			Obj("start", Obj("shui", piece).transform, 0, floor + 10, -500);
 			if (i == 2) Block("water", piece, -160, 160, floor, floor + 40, -200, 600, true).AddComponent<Ripple>();
 			return piece;
@@ -275,9 +275,10 @@ public static class Scene
 		level.roofgold = Prefab("roofgold");
 	}
 
-	static Transform Piece(Transform map, string name, string tag, float floor, float x, float z, float width, float back, Type trigger, float front = 500)
+	static Transform Piece(Transform map, string name, string tag, float floor, float z, float width, Type trigger, float front = 500)
 	{
-		Transform piece = Obj(name, map, x, -110 - floor, z, tag).transform;
+		const float back = 500;
+		Transform piece = Obj(name, map, 0, -110 - floor, z, tag).transform;
 		Obj("start", piece, 0, floor + 10, -back);
 		Obj("end", piece, 0, floor + 10, front);
 		float left = -width / 2, right = width / 2;
