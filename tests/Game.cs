@@ -30,6 +30,7 @@ static class Game
 		GamePanel._this = null;
 		Adunion4Unity.Instance.bannerclosed = false;
 		UnityEngine.Random.seed = seed;
+		if (Prefs != null) File.Delete(Prefs);
 		Prefs = Path.GetTempFileName();
 		File.WriteAllText(Prefs, prefs.Replace(' ', '\n'));
 		Scene.Build(Prefs);
