@@ -61,11 +61,14 @@ namespace UnityEngine
 		public static void Step()
 		{
 			frame++;
-			foreach (GameObject go in scene) foreach (Component c in go.components) if (c is CharacterController cc) cc.NewFrame();
 			Each(null);
 			foreach (GameObject go in scene.ToArray())
-				if (go.activeself && go.inscene)
-					foreach (Component c in go.components.ToArray()) if (c is CharacterController cc && cc.enabled) cc.Triggers();
+				foreach (Component c in go.components.ToArray())
+					if (c is CharacterController cc)
+					{
+						cc.NewFrame();
+						if (go.activeself && go.inscene && cc.enabled) cc.Triggers();
+					}
 			Each("Update");
 			foreach (Routine r in routines.ToArray())
 			{

@@ -51,10 +51,7 @@ namespace UnityEngine
 		// Moves axis by axis; a move into an enabled solid collider stops at its face.
 		public void Move(Vector3 motion)
 		{
-			List<Collider> solids = new List<Collider>();
-			foreach (GameObject go in Engine.scene)
-				if (go != gameObject && go.activeself)
-					foreach (Component c in go.components) if (c is Collider col && !col.isTrigger && col.Live) solids.Add(col);
+			List<Collider> solids = Others(false);
 			for (int axis = 0; axis < 3; axis++)
 			{
 				float step = motion[axis];
@@ -74,13 +71,20 @@ namespace UnityEngine
 			}
 		}
 
+		// The live colliders of other objects, triggers or solid ones.
+		List<Collider> Others(bool triggers)
+		{
+			List<Collider> found = new List<Collider>();
+			foreach (GameObject go in Engine.scene)
+				if (go != gameObject && go.activeself)
+					foreach (Component c in go.components) if (c is Collider col && col.isTrigger == triggers && col.Live) found.Add(col);
+			return found;
+		}
+
 		// Sends OnTriggerEnter / OnTriggerExit to the scripts of the triggers this controller enters or leaves.
 		internal void Triggers()
 		{
-			List<Collider> now = new List<Collider>();
-			foreach (GameObject go in Engine.scene)
-				if (go != gameObject && go.activeself)
-					foreach (Component c in go.components) if (c is Collider col && col.isTrigger && col.Live && Overlap(this, col)) now.Add(col);
+			List<Collider> now = Others(true).FindAll(t => Overlap(this, t));
 			List<Collider> before = inside;
 			inside = now;
 			foreach (Collider t in now) if (!before.Contains(t)) t.gameObject.SendMessage("OnTriggerEnter", this);
