@@ -116,6 +116,7 @@ public static class Scene
 		Labels(shoppanel, "label_headstartprice", "label_reviveprice", "label_headstartnum", "label_revivenum", "label_coin", "label_invisibleprice", "label_attractcoinprice", "label_doublecoinprice");
 		shoppanel.label_headstartprice.text = "500";
 		shoppanel.label_reviveprice.text = "1000";
+		shoppanel.label_invisibleprice.text = shoppanel.label_attractcoinprice.text = shoppanel.label_doublecoinprice.text = "20000";
 		shoppanel.invisibleratebar = Bars("invisibleratebar", shop.transform);
 		shoppanel.attractcoinratebar = Bars("attractcoinratebar", shop.transform);
 		shoppanel.doublecoinratebar = Bars("doublecoinratebar", shop.transform);

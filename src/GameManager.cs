@@ -94,6 +94,9 @@ public class GameManager : MonoBehaviour {
 		maxscore = PlayerPrefs.GetInt ("maxscore");
 		maxdistance = PlayerPrefs.GetInt ("maxdistance");
 		maxcoin = PlayerPrefs.GetInt ("maxcoin");
+		ShopPanel.invisibleandspeedrate = PlayerPrefs.GetInt ("invisiblerate");
+		ShopPanel.attractcoinrate = PlayerPrefs.GetInt ("attractcoinrate");
+		ShopPanel.doublecoinrate = PlayerPrefs.GetInt ("doublecoinrate");
 		// With no saved value, one head start and one revive are available.
 		headstartnum = PlayerPrefs.GetInt ("headstartnum",1);
 		revivenum = PlayerPrefs.GetInt ("revivenum", 1);

@@ -116,6 +116,22 @@ public class TitleTests
 	}
 
 	[Fact]
+	public void ShopLevelsHoldAfterARelaunchThatSkipsTheShop()
+	{
+		Game.Start("invisiblerate=5 attractcoinrate=1 doublecoinrate=2 allcoin=60000 passed=1");
+		Game.Do("send StartPanel OnExitPlay", "send ExitPanel OnYesClick");
+		Assert.Equal(new[] { 5, 1, 2 }, new[] { Game.Saved("invisiblerate"), Game.Saved("attractcoinrate"), Game.Saved("doublecoinrate") });
+		Game.Start(System.IO.File.ReadAllText(Game.Prefs).Replace('\n', ' '));
+		Game.Play();
+		GameManager.isattractcoin = true;
+		GameManager.attractcoinstarttime = Time.time;
+		Assert.InRange(Game.Until(() => !GameManager.isattractcoin), 6, 6.05);
+		Game.Do("show ShopPanel", "send ShopPanel OnInvisibleBuy");
+		Assert.Equal(60000, GameManager.allcoin);
+		Assert.Equal(5, ShopPanel.invisibleandspeedrate);
+	}
+
+	[Fact]
 	public void TooFewCoinsBuyNothing()
 	{
 		Game.Start("allcoin=4 passed=1");
