@@ -57,18 +57,15 @@ public class RunTests
 	[Fact]
 	public void LivesAreSpentOnlyOnceTheGameIsPassedAndTheLastOneOpensTheSavePanel()
 	{
-		Game.Start("passed=0");
-		Game.Play();
-		Game.Crash();
-		Game.Do("wait 0.1");
-		Assert.Equal(1, GameManager.life);
-		Assert.False(Game.Find("SavePanel").active);
-		Game.Start("passed=1");
-		Game.Play();
-		Game.Crash();
-		Game.Do("wait 0.1");
-		Assert.Equal(0, GameManager.life);
-		Assert.True(Game.Find("SavePanel").active);
+		foreach (int passed in new[] { 0, 1 })
+		{
+			Game.Start("passed=" + passed);
+			Game.Play();
+			Game.Crash();
+			Game.Do("wait 0.1");
+			Assert.Equal(1 - passed, GameManager.life);
+			Assert.Equal(passed == 1, Game.Find("SavePanel").active);
+		}
 	}
 
 	[Fact]
