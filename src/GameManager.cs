@@ -373,6 +373,7 @@ public class GameManager : MonoBehaviour {
 		distance = 0;
 		juanzhou = 0;
 		coin = 0;
+		doubledis = 0;
 		// A character type not listed here keeps the previous life value.
 		if (CharacterManager.selectedcharacter == CharacterType.boy11) {
 			life = 1;

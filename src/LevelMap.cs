@@ -20,6 +20,10 @@ public class LevelMap : MonoBehaviour {
 	public Maptype curmaptype;
 	public bool isinit;
 	public bool isguodu;
+	/// <summary>
+	/// Pieces of the new map type that have refilled since guodu; the last of them clears isguodu.
+	/// </summary>
+	public int guoducount;
 	public int mapcount;
 	public int zhulinmax;
 	public int hangdaomax;
@@ -98,6 +102,7 @@ public class LevelMap : MonoBehaviour {
 			piece.position=maptofollow.FindChild("end").position+piece.position-piece.FindChild("start").position;
 			maptofollow=piece;
 		}
+		guoducount=0;
 		isguodu=true;
 	}
 }

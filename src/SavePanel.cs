@@ -56,7 +56,8 @@ public class SavePanel : MonoBehaviour {
 			GameManager.life++;
 			UserController._this.MoveUser();
 			iTween.MoveTo(gameObject, iTween.Hash("islocal", true, "x", -373,"time",0.5));
-			// Hides only after the half-second slide-out has finished.
+			// Hides only after the half-second slide-out has finished; the bar stops draining meanwhile.
+			enabled=false;
 			StartCoroutine("SavePanelHide");
 			GamePanel._this.Show321();
 		}
@@ -80,6 +81,7 @@ public class SavePanel : MonoBehaviour {
 	IEnumerator SavePanelHide(){
 		yield return new WaitForSeconds(0.5f);
 		gameObject.SetActiveRecursively(false);
+		enabled=true;
 	}
 
 

@@ -66,6 +66,7 @@ public class UserController : MonoBehaviour
                 Jump();
                 break;
             case AnimState.cut:
+                if (!anim.IsPlaying("Cut1") && !anim.IsPlaying("Cut2"))
                     anim.CrossFade("Cut" + UnityEngine.Random.Range(1, 3));
                 break;
             case AnimState.die:

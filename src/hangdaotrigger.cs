@@ -22,9 +22,8 @@ public class hangdaotrigger : MonoBehaviour {
 
     void LateUpdate()
     {
-        // During a transition each piece swaps its objects for a fresh obstacle. The last piece in
-        // hangdaoobj clears isguodu, so pieces whose LateUpdate runs after it in that frame are
-        // skipped.
+        // During a transition each piece swaps its objects for a fresh obstacle. The last piece to
+        // do so, whatever the order of their LateUpdates, clears isguodu.
         if (mapinstance.isguodu)
         {
             if (mapinstance.curmaptype == Maptype.hangdao)
@@ -32,7 +31,7 @@ public class hangdaotrigger : MonoBehaviour {
                 destroyobj();
                 showzhangai();
 
-                if (Parent == mapinstance.hangdaoobj[mapinstance.hangdaoobj.Length - 1])
+                if (++mapinstance.guoducount == mapinstance.hangdaoobj.Length)
                 {
                     mapinstance.isguodu=false;
                 }

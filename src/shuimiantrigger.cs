@@ -44,8 +44,8 @@ public class shuimiantrigger : MonoBehaviour {
                 showroofprop();
             }
             showguodutiaoban();
-            // Only the last segment in shuimianobj ends the transition.
-            if (Parent==mapinstance.shuimianobj[mapinstance.shuimianobj.Length-1])
+            // The last segment to refill, whatever the order of their LateUpdates, ends the transition.
+            if (++mapinstance.guoducount==mapinstance.shuimianobj.Length)
             {
                 mapinstance.isguodu = false;
             }

@@ -33,6 +33,11 @@ public class PowerUpTests
 		Game.Do("wait 0.1");
 		Assert.InRange(GameManager.distance, (int)(Game.Runner.z + 145 + doubled) / 20 - 1, (int)(Game.Runner.z + 145 + doubled) / 20 + 1);
 		Assert.False(effect.GetComponent<ParticleSystem>().enableEmission);
+		// A new run in the same session counts its distance afresh.
+		Game.Do("show StartPanel");
+		Game.Play();
+		Game.Do("wait 1");
+		Assert.Equal((int)(Game.Runner.z + 145) / 20, GameManager.distance);
 		Assert.InRange(Lasts(() => { GameManager.isattractcoin = true; GameManager.attractcoinstarttime = Time.time; },
 			() => GameManager.isattractcoin,
 			() => Assert.Equal(new Color(1, 0.8f, 0, 1), effect.renderer.material.GetColor("_TintColor"))), 8, 8.05);

@@ -21,6 +21,17 @@ public class RunTests
 		Assert.Equal(1.02, GameManager.playtime, 2);
 		Game.Do("steer 1", "steer 0", "tilt -1", "tilt 0");
 		Assert.Equal(4, Game.Runner.x);
+		// The cut button's state keeps the one cut clip that it picked.
+		GameManager.animstate = AnimState.cut;
+		string cut = null;
+		for (int frame = 0; frame < 20; frame++)
+		{
+			Engine.Step();
+			cut = cut ?? Engine.Playing(UserController._this.anim);
+			Assert.Equal(cut, Engine.Playing(UserController._this.anim));
+		}
+		Assert.StartsWith("Cut", cut);
+		GameManager.animstate = AnimState.run;
 		Game.Do("steer 1", "wait 0.6", "steer 0");
 		Game.Until(() => GameManager.animstate == AnimState.die);
 		Assert.InRange(Game.Runner.z, 2560, 2580);
@@ -90,13 +101,17 @@ public class RunTests
 		Game.Start("passed=1 allcoin=20");
 		Game.Play();
 		Game.Crash();
-		Game.Do("wait 0.6");
+		Game.Do("wait 4.9");
 		Assert.Equal("5", Game.Text("SavePanel/label_price"));
 		Game.Do("send SavePanel OnBuyClick");
 		Assert.Equal(15, GameManager.allcoin);
 		Assert.Equal(1, GameManager.life);
 		Assert.True(Game.Find("playmusic").audio.isPlaying);
-		Game.Do("wait 6.5");
+		// Bought with the bar nearly empty: the slide-out doesn't run into the game-over panel.
+		Game.Do("wait 0.6");
+		Assert.False(Game.Find("GameOverPanel").active);
+		Assert.True(Game.Find("GamePanel").active);
+		Game.Do("wait 5.9");
 		Assert.False(Game.Find("SavePanel").active);
 		Game.Crash();
 		Game.Do("wait 0.1");

@@ -73,7 +73,11 @@ public class TrackTests
 		Game.Start();
 		Game.Play();
 		LevelMap level = LevelMap._this;
+		// Listed against their update order, every segment still refills on the way in.
+		System.Array.Reverse(level.shuimianobj);
 		Game.Until(() => level.curmaptype == Maptype.shuimian, 60);
+		Assert.All(level.shuimianobj.Skip(1), s => Assert.Contains(s.Cast<Transform>(), t => Kind(t.name) == "shuimianzhangai"));
+		Assert.Contains(level.shuimianobj[0].Cast<Transform>(), t => t.name == "guodutiaoban");
 		bool ripples = false;
 		int moves = 0;
 		float z = level.shuimianobj[1].position.z;
