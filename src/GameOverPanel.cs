@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 
 public class GameOverPanel : MonoBehaviour
@@ -59,34 +58,34 @@ public class GameOverPanel : MonoBehaviour
 	private void Getformattime()
 	{
 		// Elapsed seconds are truncated; 3725 s gives 01:02:05.
-		int num = (int)(Time.time - GameManager.gamestarttime);
-		int num2 = num / 3600;
-		int num3 = num % 3600 / 60;
-		int num4 = num % 3600 % 60;
+		int tempsecond = (int)(Time.time - GameManager.gamestarttime);
+		int h = tempsecond / 3600;
+		int min = tempsecond % 3600 / 60;
+		int s = tempsecond % 3600 % 60;
 		// Single digits are padded to two; hours past 99 print in full.
-		if (num2 < 10)
+		if (h < 10)
 		{
-			this.hourstr = "0" + num2;
+			this.hourstr = "0" + h;
 		}
 		else
 		{
-			this.hourstr = num2.ToString();
+			this.hourstr = h.ToString();
 		}
-		if (num3 < 10)
+		if (min < 10)
 		{
-			this.minutestr = "0" + num3;
-		}
-		else
-		{
-			this.minutestr = num3.ToString();
-		}
-		if (num4 < 10)
-		{
-			this.secondstr = "0" + num4;
+			this.minutestr = "0" + min;
 		}
 		else
 		{
-			this.secondstr = num4.ToString();
+			this.minutestr = min.ToString();
+		}
+		if (s < 10)
+		{
+			this.secondstr = "0" + s;
+		}
+		else
+		{
+			this.secondstr = s.ToString();
 		}
 	}
 }
