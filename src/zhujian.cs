@@ -29,9 +29,9 @@ public class zhujian : MonoBehaviour
 		{
 			if (this.distance < 200f && !this.animplayed)
 			{
-				foreach (Transform transform in base.transform)
+				foreach (Transform child in base.transform)
 				{
-					transform.renderer.enabled = true;
+					child.renderer.enabled = true;
 				}
 				// Animation speed scales with run speed, so at speed 400 it plays at normal rate
 				// and at 800 twice as fast.
@@ -44,9 +44,9 @@ public class zhujian : MonoBehaviour
 		}
 		else if (base.tag == "zhujian1" && this.distance < 900f && !this.animplayed)
 		{
-			foreach (Transform transform2 in base.transform)
+			foreach (Transform child in base.transform)
 			{
-				transform2.renderer.enabled = true;
+				child.renderer.enabled = true;
 			}
 			base.animation["Take 001"].speed = UserController._this.speed / 400f;
 			base.animation.Play();

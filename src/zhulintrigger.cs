@@ -1,6 +1,4 @@
-using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -33,7 +31,7 @@ public class zhulintrigger : MonoBehaviour
 	/// Shared across all pieces and drawn again each time the first piece is entered; picks which
 	/// piece may spawn a pickup.
 	/// </summary>
-	public static int i;
+	public static int proppiece;
 
 	private void Start()
 	{
@@ -105,7 +103,7 @@ public class zhulintrigger : MonoBehaviour
 			}
 			if (this.Parent == this.mapinstance.zhulinobj[0])
 			{
-				zhulintrigger.i = UnityEngine.Random.Range(0, 4);
+				zhulintrigger.proppiece = Random.Range(0, 4);
 			}
 			// Old obstacles are destroyed before the piece moves and respawns, so each piece holds
 			// at most one set.
@@ -134,27 +132,27 @@ public class zhulintrigger : MonoBehaviour
 	{
 		if (this.bamboo != null)
 		{
-			UnityEngine.Object.Destroy(this.bamboo.gameObject);
+			Destroy(this.bamboo.gameObject);
 		}
 		if (this.zhujian != null)
 		{
-			UnityEngine.Object.Destroy(this.zhujian.gameObject);
+			Destroy(this.zhujian.gameObject);
 		}
 		if (this.juanzhou != null)
 		{
-			UnityEngine.Object.Destroy(this.juanzhou.gameObject);
+			Destroy(this.juanzhou.gameObject);
 		}
 		if (this.prop != null)
 		{
-			UnityEngine.Object.Destroy(this.prop.gameObject);
+			Destroy(this.prop.gameObject);
 		}
 		if (this.guangquan != null)
 		{
-			UnityEngine.Object.Destroy(this.guangquan.gameObject);
+			Destroy(this.guangquan.gameObject);
 		}
 		if (this.reddoor != null)
 		{
-			UnityEngine.Object.Destroy(this.reddoor.gameObject);
+			Destroy(this.reddoor.gameObject);
 		}
 	}
 
@@ -178,7 +176,7 @@ public class zhulintrigger : MonoBehaviour
 		{
 			this.Parent.position = this.mapinstance.maptofollow.FindChild("end").position + this.Parent.position - this.Parent.FindChild("start").position;
 			this.mapinstance.maptofollow = this.Parent;
-			this.reddoor = (UnityEngine.Object.Instantiate(this.mapinstance.door) as Transform);
+			this.reddoor = Instantiate(this.mapinstance.door) as Transform;
 			this.reddoor.parent = this.Parent;
 			this.reddoor.localPosition = new Vector3(3.820152f, -438.6235f, -1544.543f);
 		}
@@ -207,63 +205,63 @@ public class zhulintrigger : MonoBehaviour
 		{
 			// Range's upper bound is exclusive, giving layouts 2 to 6; layout 7 is forced until
 			// the game has been passed.
-			int num = UnityEngine.Random.Range(2, 7);
+			int bambooIndex = Random.Range(2, 7);
 			if (!GameManager.ispassed)
 			{
-				num = 7;
+				bambooIndex = 7;
 			}
-			this.bamboo = (UnityEngine.Object.Instantiate(this.mapinstance.bambooarr[num]) as Transform);
+			this.bamboo = Instantiate(this.mapinstance.bambooarr[bambooIndex]) as Transform;
 			this.bamboo.parent = this.Parent;
-			if (num == 2)
+			if (bambooIndex == 2)
 			{
 				this.bamboo.localPosition = new Vector3(-1.258789f, -78.35704f, -31.08209f);
 				Vector3 propPos = new Vector3(43.05737f, -80.47612f, 217.6772f);
 				this.showprop(propPos);
 			}
-			else if (num == 3 || num == 7)
+			else if (bambooIndex == 3 || bambooIndex == 7)
 			{
 				this.bamboo.localPosition = new Vector3(-34.07764f, -78.35707f, 289.0156f);
-				Vector3 propPos2 = new Vector3(0f, -80.47612f, 217.6772f);
-				this.showprop(propPos2);
+				Vector3 propPos = new Vector3(0f, -80.47612f, 217.6772f);
+				this.showprop(propPos);
 			}
-			else if (num == 4)
+			else if (bambooIndex == 4)
 			{
 				this.bamboo.localPosition = new Vector3(8.175537f, -77.00714f, 193.2732f);
-				Vector3 propPos3 = new Vector3(-43.41846f, -80.47612f, 144.865f);
-				this.showprop(propPos3);
+				Vector3 propPos = new Vector3(-43.41846f, -80.47612f, 144.865f);
+				this.showprop(propPos);
 			}
-			else if (num == 5)
+			else if (bambooIndex == 5)
 			{
 				this.bamboo.localPosition = new Vector3(3.343994f, -77.17479f, 245.7542f);
-				Vector3 propPos4 = new Vector3(-43.41846f, -80.47612f, 217.6772f);
-				this.showprop(propPos4);
+				Vector3 propPos = new Vector3(-43.41846f, -80.47612f, 217.6772f);
+				this.showprop(propPos);
 			}
-			else if (num == 6)
+			else if (bambooIndex == 6)
 			{
 				this.bamboo.localPosition = new Vector3(3.887695f, -77.17479f, 392.5151f);
-				Vector3 propPos5 = new Vector3(0f, -80.47612f, 217.6772f);
-				this.showprop(propPos5);
+				Vector3 propPos = new Vector3(0f, -80.47612f, 217.6772f);
+				this.showprop(propPos);
 			}
 		}
 		if (this.Parent.tag == "zhulin_keng")
 		{
 			// Pit pieces use bamboo layouts 0 to 3.
-			int num2 = UnityEngine.Random.Range(0, 4);
-			this.bamboo = (UnityEngine.Object.Instantiate(this.mapinstance.bambooarr[num2]) as Transform);
+			int bambooIndex = Random.Range(0, 4);
+			this.bamboo = Instantiate(this.mapinstance.bambooarr[bambooIndex]) as Transform;
 			this.bamboo.parent = this.Parent;
-			if (num2 == 0)
+			if (bambooIndex == 0)
 			{
 				this.bamboo.localPosition = new Vector3(2.964844f, 21.21149f, 332.8164f);
 			}
-			else if (num2 == 1)
+			else if (bambooIndex == 1)
 			{
 				this.bamboo.localPosition = new Vector3(0.9678955f, 21.10028f, 470.9404f);
 			}
-			else if (num2 == 2)
+			else if (bambooIndex == 2)
 			{
 				this.bamboo.localPosition = new Vector3(-1.954468f, 20.54553f, 60f);
 			}
-			else if (num2 == 3)
+			else if (bambooIndex == 3)
 			{
 				this.bamboo.localPosition = new Vector3(-35.90332f, 20.66904f, 361.1475f);
 			}
@@ -272,10 +270,10 @@ public class zhulintrigger : MonoBehaviour
 
 	private void showzhujian()
 	{
-		int num = UnityEngine.Random.Range(0, 2);
-		this.zhujian = (UnityEngine.Object.Instantiate(this.mapinstance.zhujianarr[num]) as Transform);
+		int zhujianIndex = Random.Range(0, 2);
+		this.zhujian = Instantiate(this.mapinstance.zhujianarr[zhujianIndex]) as Transform;
 		this.zhujian.parent = this.Parent;
-		if (num == 0)
+		if (zhujianIndex == 0)
 		{
 			if (this.Parent.tag == "zhulin_direct")
 			{
@@ -286,7 +284,7 @@ public class zhulintrigger : MonoBehaviour
 				this.zhujian.localPosition = new Vector3(688.07f, -217.143f, -317.071f);
 			}
 		}
-		else if (num == 1)
+		else if (zhujianIndex == 1)
 		{
 			if (this.Parent.tag == "zhulin_direct")
 			{
@@ -298,9 +296,9 @@ public class zhulintrigger : MonoBehaviour
 			}
 		}
 		// The trap is hidden here and shown by the trap's own script when the player comes near.
-		foreach (Transform transform in this.zhujian)
+		foreach (Transform child in this.zhujian)
 		{
-			transform.renderer.enabled = false;
+			child.renderer.enabled = false;
 		}
 	}
 
@@ -308,7 +306,7 @@ public class zhulintrigger : MonoBehaviour
 	{
 		if (this.Parent.tag == "zhulin_keng")
 		{
-			this.guangquan = (UnityEngine.Object.Instantiate(this.mapinstance.guangquan) as Transform);
+			this.guangquan = Instantiate(this.mapinstance.guangquan) as Transform;
 			this.guangquan.parent = this.Parent;
 			this.guangquan.localPosition = new Vector3(0f, 122.1663f, -321.0016f);
 		}
@@ -316,10 +314,10 @@ public class zhulintrigger : MonoBehaviour
 
 	private void showprop(Vector3 propPos)
 	{
-		// Only the piece picked by i spawns a pickup, so at most one piece in a cycle gets one.
-		if (this.Parent == this.mapinstance.zhulinobj[zhulintrigger.i])
+		// Only the piece picked by proppiece spawns a pickup, so at most one piece in a cycle gets one.
+		if (this.Parent == this.mapinstance.zhulinobj[zhulintrigger.proppiece])
 		{
-			this.prop = (UnityEngine.Object.Instantiate(this.mapinstance.proparr[UnityEngine.Random.Range(0, 3)]) as Transform);
+			this.prop = Instantiate(this.mapinstance.proparr[Random.Range(0, 3)]) as Transform;
 			this.prop.parent = this.Parent;
 			this.prop.localPosition = propPos;
 		}
@@ -333,6 +331,5 @@ public class zhulintrigger : MonoBehaviour
 		{
 			this.zhujian.gameObject.SetActiveRecursively(true);
 		}
-		yield break;
 	}
 }

@@ -26,7 +26,7 @@ static class Game
 		GameManager.score = GameManager.distance = GameManager.coin = 0;
 		ShopPanel.invisibleandspeedrate = ShopPanel.attractcoinrate = ShopPanel.doublecoinrate = 0;
 		SavePanel.savetimes = 0;
-		zhulintrigger.i = 0;
+		zhulintrigger.proppiece = 0;
 		GamePanel._this = null;
 		Adunion4Unity.Instance.bannerclosed = false;
 		UnityEngine.Random.seed = seed;
