@@ -19,7 +19,7 @@ public class GameManager : MonoBehaviour {
 	float DoubleCoinDistance;
 	float doubledis;
 	public static AnimState animstate;
-	public static int j;
+	public static int jumpstarted;
 	public GameObject MagnetEffect;
 	public static bool ispaused;
 	public static bool istrainingpaused;
@@ -74,7 +74,7 @@ public class GameManager : MonoBehaviour {
 	/// Each of these is set to 0 when a power-up ends. The matching cleanup block then runs once
 	/// and increments it so it never repeats.
 	/// </summary>
-	public static int l,m,n,o,p,r,s;
+	public static int attractcoincleared,doublecoincleared,invisiblecleared,savedcleared,headstartcleared,revivecleared,energycleared;
 	void Start() {
 		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
 		if (PlayerPrefs.GetInt ("passed", 0) == 0) {
@@ -122,13 +122,13 @@ public class GameManager : MonoBehaviour {
 		if (isattractcoin && Time.time - attractcoinstarttime > ShopPanel.attractcoinrate +5) {
 			isattractcoin = false;
 			
-			l = 0;
+			attractcoincleared = 0;
 		}
 		// Magnet and double coins share MagnetEffect, so emission stops only when neither is
 		// active.
-		if(!isattractcoin && !isdoublecoin && l == 0){
+		if(!isattractcoin && !isdoublecoin && attractcoincleared == 0){
 			MagnetEffect.GetComponent<ParticleSystem>().enableEmission = false;
-			l++;
+			attractcoincleared++;
 		}
 		if(isdoublecoin && MagnetEffect.GetComponent<ParticleSystem>().enableEmission == false){
 			MagnetEffect.GetComponent<ParticleSystem>().enableEmission = true;
@@ -145,11 +145,11 @@ public class GameManager : MonoBehaviour {
 			// UpdateDistance, so it counts twice.
 			doubledis += DoubleCoinDistance;
 			
-			m = 0;
+			doublecoincleared = 0;
 		}
-		if(!isdoublecoin && !isattractcoin && m == 0){
+		if(!isdoublecoin && !isattractcoin && doublecoincleared == 0){
 			MagnetEffect.GetComponent<ParticleSystem>().enableEmission = false;
-			m++;
+			doublecoincleared++;
 		}
 		if (isinvisibleandspeed) {
 			if (!iswarning) {
@@ -163,12 +163,12 @@ public class GameManager : MonoBehaviour {
 		if (isinvisibleandspeed &&  Time.time - invisibleandspeedstarttime > ShopPanel.invisibleandspeedrate + 5) {			
 			isinvisibleandspeed = false;
 			iswarning = false;
-			n = 0;
+			invisiblecleared = 0;
 		}
-		if(!isinvisibleandspeed && n == 0){
+		if(!isinvisibleandspeed && invisiblecleared == 0){
 			Visible ();
 			Revertspeed();
-			n++;
+			invisiblecleared++;
 		}
 		// Blinking covers the last 2 seconds, from rate + 3 to rate + 5.
 		if (isinvisibleandspeed && Time.time - invisibleandspeedstarttime > ShopPanel.invisibleandspeedrate + 3 && !iswarning) {
@@ -188,17 +188,17 @@ public class GameManager : MonoBehaviour {
 		if (issaved && Time.time - savedstarttime > 3) {
 			issaved = false;			
 			iswarning = false;
-			o = 0;
+			savedcleared = 0;
 		}
 		if (issaved && Time.time - savedstarttime > 1 && !iswarning) {
 			StartCoroutine ("Warn");
 		}
-		if (!issaved && o == 0) {
+		if (!issaved && savedcleared == 0) {
 			// If invisibility is still running, its look is left alone.
 			if(!isinvisibleandspeed)
 				Visible ();
 			HideKengFloor();
-			o++;
+			savedcleared++;
 		}
 		if (isheadstart) {
 			if (!iswarning) {
@@ -214,16 +214,16 @@ public class GameManager : MonoBehaviour {
 		if (isheadstart && Time.time - headstartstarttime > 8) {
 			isheadstart = false;
 			iswarning = false;
-			p = 0;
+			headstartcleared = 0;
 		}
 		if (isheadstart && Time.time - headstartstarttime > 6 && !iswarning) {
 			StartCoroutine ("Warn");
 		}
-		if (!isheadstart && p == 0) {
+		if (!isheadstart && headstartcleared == 0) {
 			Visible ();
 			HideKengFloor();
 			Revertspeed();
-			p++;
+			headstartcleared++;
 		}
 		if (isrevive) {
 			SkinnedMeshRenderer[] user = Player.GetComponentsInChildren<SkinnedMeshRenderer> ();
@@ -235,16 +235,16 @@ public class GameManager : MonoBehaviour {
 		// coroutine runs.
 		if (isrevive && Time.time - revivestarttime > 15) {
 			isrevive = false;
-			r = 0;
+			revivecleared = 0;
 		}
-		if (!isrevive && r == 0) {
+		if (!isrevive && revivecleared == 0) {
 			SkinnedMeshRenderer[] user = Player.GetComponentsInChildren<SkinnedMeshRenderer> ();
 			foreach (SkinnedMeshRenderer u in user) {
 				u.material = visiblematerial;
 			}
 			if(animstate == AnimState.die)
 				StartCoroutine ("Revive");
-			r++;
+			revivecleared++;
 		}
 		if (isenergy) {
 			if (!iswarning) {
@@ -257,14 +257,14 @@ public class GameManager : MonoBehaviour {
 		if (isenergy && Time.time - energystarttime > 5) {			
 			isenergy = false;
 			iswarning = false;
-			s = 0;
+			energycleared = 0;
 		}
 		if (isenergy && Time.time - energystarttime > 3 && !iswarning) {
 			StartCoroutine ("Warn");
 		}
-		if (!isenergy && s == 0) {
+		if (!isenergy && energycleared == 0) {
 			Visible ();
-			s++;
+			energycleared++;
 		}
 		UpdateDistance ();
 		UpdateScore ();

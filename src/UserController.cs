@@ -1,6 +1,4 @@
-using System;
 using System.Collections;
-using System.Diagnostics;
 using UnityEngine;
 
 /// <summary>
@@ -19,7 +17,7 @@ public class UserController : MonoBehaviour
     public float accelerate;
     public GameObject ripple;
     public static UserController _this;
-    int i = 0;
+    int diehandled = 0;
     bool touched = false;
     void Start()
     {
@@ -48,7 +46,7 @@ public class UserController : MonoBehaviour
                 if (!anim.IsPlaying("Run"))
                 {
                     Run();
-                    UnityEngine.Debug.Log(anim["Run"].time);
+                    Debug.Log(anim["Run"].time);
                 }
                 break;
             case AnimState.jump:
@@ -56,40 +54,41 @@ public class UserController : MonoBehaviour
                 {
                     anim.CrossFade("Jump");
                 }
-                // jumpspeed is reloaded from initspeed only while GameManager.j is 0, so each jump
-                // starts with one launch speed that Jump then slows.
-                if (GameManager.j == 0)
+                // jumpspeed is reloaded from initspeed only while GameManager.jumpstarted is 0, so
+                // each jump starts with one launch speed that Jump then slows.
+                if (GameManager.jumpstarted == 0)
                 {
                     jumpspeed = initspeed;
-                    GameManager.j++;
+                    GameManager.jumpstarted++;
                 }
                 Jump();
                 break;
             case AnimState.cut:
                 if (!anim.IsPlaying("Cut1") && !anim.IsPlaying("Cut2"))
-                    anim.CrossFade("Cut" + UnityEngine.Random.Range(1, 3));
+                    anim.CrossFade("Cut" + Random.Range(1, 3));
                 break;
             case AnimState.die:
-                // i makes this block run once per death. Die sets i back to 0 for the next one.
-                if (i == 0)
+                // diehandled makes this block run once per death. Die sets it back to 0 for the next
+                // one.
+                if (diehandled == 0)
                 {
                     anim.CrossFade("Die");
-                    i++;
+                    diehandled++;
 
                     //关闭使用道具
                     GameManager.isattractcoin = false;
-                    GameManager.l = 0;
+                    GameManager.attractcoincleared = 0;
                     GameManager.isdoublecoin = false;
-                    GameManager.m = 0;
+                    GameManager.doublecoincleared = 0;
                     GameManager.isinvisibleandspeed = false;
-                    GameManager.n = 0;
+                    GameManager.invisiblecleared = 0;
 
                     // A death while a revive is active only uses up the revive. Otherwise the run
                     // ends once life reaches 0.
                     if (GameManager.isrevive)
                     {
                         GameManager.isrevive = false;
-                        GameManager.r = 0;
+                        GameManager.revivecleared = 0;
                     }
                     else
                     {
@@ -100,7 +99,7 @@ public class UserController : MonoBehaviour
                         }
                         else
                         {
-                            GameManager.r = 0;
+                            GameManager.revivecleared = 0;
                         }
                     }
                 }
@@ -152,7 +151,7 @@ public class UserController : MonoBehaviour
         else
         { GameObject.FindWithTag("boydie").audio.Play();}
 
-        i = 0;
+        diehandled = 0;
 
         // A life is only spent when ispassed is set and no revive is active.
         if (!GameManager.isrevive && GameManager.ispassed)

@@ -21,7 +21,7 @@ static class Game
 		GameManager.ingame = GameManager.ispaused = GameManager.istrainingpaused = GameManager.isrestart = false;
 		GameManager.isattractcoin = GameManager.isdoublecoin = GameManager.isinvisibleandspeed = GameManager.issaved = false;
 		GameManager.isheadstart = GameManager.isrevive = GameManager.isenergy = GameManager.iswarning = false;
-		GameManager.l = GameManager.m = GameManager.n = GameManager.o = GameManager.p = GameManager.r = GameManager.s = 0;
+		GameManager.attractcoincleared = GameManager.doublecoincleared = GameManager.invisiblecleared = GameManager.savedcleared = GameManager.headstartcleared = GameManager.revivecleared = GameManager.energycleared = 0;
 		GameManager.animstate = AnimState.idle;
 		GameManager.score = GameManager.distance = GameManager.coin = 0;
 		ShopPanel.invisibleandspeedrate = ShopPanel.attractcoinrate = ShopPanel.doublecoinrate = 0;
