@@ -31,14 +31,14 @@ public class DragRoles : MonoBehaviour
 				if (this.id < 5)
 				{
 					this.id++;
-					TweenPosition.Begin(this.panel, 0.6f, new Vector3((float)(-368 * this.id), 0f, 0f)).method = UITweener.Method.EaseInOut;
+					TweenPosition.Begin(this.panel, 0.6f, new Vector3(-368 * this.id, 0f, 0f)).method = UITweener.Method.EaseInOut;
 					this.active = false;
 				}
 			}
 			else if (delta.x > 5f && this.id > 0)
 			{
 				this.id--;
-				TweenPosition.Begin(this.panel, 0.6f, new Vector3((float)(-368 * this.id), 0f, 0f)).method = UITweener.Method.EaseInOut;
+				TweenPosition.Begin(this.panel, 0.6f, new Vector3(-368 * this.id, 0f, 0f)).method = UITweener.Method.EaseInOut;
 				this.active = false;
 			}
 		}

@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class ExitPanel : MonoBehaviour
@@ -34,22 +33,14 @@ public class ExitPanel : MonoBehaviour
 		{
 			PlayerPrefs.DeleteAll();
 		}
-		UnityEngine.Application.Quit();
+		Application.Quit();
 	}
 
 	private void OnNoClick()
 	{
 		// The saved selection index picks which player model to show again.
 		Game_UI._this.UIPlayers[PlayerPrefs.GetInt("selectedcharacterindex")].SetActiveRecursively(true);
-		iTween.MoveTo(base.gameObject, iTween.Hash(new object[]
-		{
-			"islocal",
-			true,
-			"x",
-			-480,
-			"time",
-			0.5
-		}));
+		iTween.MoveTo(base.gameObject, iTween.Hash("islocal", true, "x", -480, "time", 0.5));
 		// Hides the panel after its 0.5 s slide-out finishes.
 		base.StartCoroutine("ExitPanelHide");
 	}
@@ -58,6 +49,5 @@ public class ExitPanel : MonoBehaviour
 	{
 		yield return new WaitForSeconds(0.5f);
 		base.gameObject.SetActiveRecursively(false);
-		yield break;
 	}
 }

@@ -76,7 +76,7 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	public static int attractcoincleared,doublecoincleared,invisiblecleared,savedcleared,headstartcleared,revivecleared,energycleared;
 	void Start() {
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		if (PlayerPrefs.GetInt ("passed", 0) == 0) {
 			ispassed = false;
 		} else {

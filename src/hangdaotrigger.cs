@@ -117,7 +117,7 @@ public class hangdaotrigger : MonoBehaviour {
             // and the door.
             if (this.Parent == mapinstance.hangdaoobj[0])
             {
-                this.Parent.position = mapinstance.maptofollow.FindChild("end").position + this.Parent.position - this.Parent.FindChild("start").position; ;
+                this.Parent.position = mapinstance.maptofollow.FindChild("end").position + this.Parent.position - this.Parent.FindChild("start").position;
                 mapinstance.maptofollow = this.Parent;
                 showgunshi();
 
