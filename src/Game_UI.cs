@@ -7,7 +7,7 @@ public class Game_UI : MonoBehaviour {
 	public static Game_UI _this;
 	public GameObject[] UIPlayers;
 
-	public CharacterType GetCharacterIndex(int index){
+	public CharacterType GetCharacterType(int index){
 		return (CharacterType)index;
 	}
 

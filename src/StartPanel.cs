@@ -25,12 +25,12 @@ public class StartPanel : MonoBehaviour {
 		// defaults to 0, the first UI player.
 		CharacterManager.uiplayer = Game_UI._this.UIPlayers[PlayerPrefs.GetInt("selectedcharacterindex")];
 		CharacterManager.uiplayer.SetActiveRecursively(true);
-		CharacterManager.selectedcharacter=Game_UI._this.GetCharacterIndex(PlayerPrefs.GetInt("selectedcharacterindex"));
+		CharacterManager.selectedcharacter=Game_UI._this.GetCharacterType(PlayerPrefs.GetInt("selectedcharacterindex"));
 		
 		// Owned characters are rebuilt from keys characterowned0, characterowned1 and so on, one
 		// per slot.
 		for(int i=0;i<CharacterManager.characterowned.Length ;i++ ){
-			CharacterManager.characterowned[i]=Game_UI._this.GetCharacterIndex(PlayerPrefs.GetInt("characterowned"+i));
+			CharacterManager.characterowned[i]=Game_UI._this.GetCharacterType(PlayerPrefs.GetInt("characterowned"+i));
 		}
 		
 		
